@@ -60,9 +60,9 @@ public class GameOver : MonoBehaviour
             int totalSpikeZombie = PlayerPrefs.GetInt("TotalSpikeZombieCount", 0);
             int totalSwakoZombie = PlayerPrefs.GetInt("TotalSwakoZombieCount", 0);
 
-            // Arcade and Timer share one set of kill totals, and Zombie keeps its own, so their
+            // Classic and Timer share one set of kill totals, and Zombie keeps its own, so their
             // kill achievements are counted separately.
-            if (GameData.GameMode == GameMode.Arcade || GameData.GameMode == GameMode.Timer)
+            if (GameData.GameMode == GameMode.Classic || GameData.GameMode == GameMode.Timer)
             {
                 totalKill = totalKill + GameData.Counter[GameObjectType.SwakGreen] + GameData.Counter[GameObjectType.SwakBlue] + GameData.Counter[GameObjectType.SwakRed] + GameData.Counter[GameObjectType.SwakSpike] + GameData.Counter[GameObjectType.Swako] + GameData.Counter[GameObjectType.SwakGold];
                 totalGreen = totalGreen + GameData.Counter[GameObjectType.SwakGreen];
@@ -284,7 +284,7 @@ public class GameOver : MonoBehaviour
             if (globalPlayTime >= 18000.0)
                 AchievementManager.Instance.UnlockAchievement(22);
 
-            if (GameData.GameMode == GameMode.Arcade)
+            if (GameData.GameMode == GameMode.Classic)
             {
                 if (GameData.Bonus + GameData.Score >= 500)
                     AchievementManager.Instance.UnlockAchievement(59);

@@ -21,9 +21,8 @@ public static class Global
 
         // Create black texture
         Black = new Texture2D(1, 1);
-        // The texture is 1x1, so only pixel (0,0) exists and (1,1) lies outside it.
-        // ShadowBackground still draws this texture tinted by GUI.color.
-        Black.SetPixel(1, 1, Color.black);
+        // The texture is 1x1, so its only pixel is (0,0).
+        Black.SetPixel(0, 0, Color.black);
         Black.Apply();
     }
 

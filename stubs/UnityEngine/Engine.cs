@@ -144,10 +144,10 @@ namespace UnityEngine
             {
                 GUIText text = go.guiText;
                 if (text && text.enabled)
-                    lines.Add(string.Format("text {0}: \"{1}\" at {2}", go.name, text.text, text.pixelOffset));
+                    lines.Add(string.Format("text {0}: \"{1}\" at {2}", go.name, text.text, Pixel(go, text.pixelOffset.x, text.pixelOffset.y)));
                 GUITexture texture = go.guiTexture;
                 if (texture && texture.enabled)
-                    lines.Add(string.Format("gui {0}: {1} at {2}", go.name, texture.texture ? texture.texture.name : "-", texture.pixelInset));
+                    lines.Add(string.Format("gui {0}: {1} at {2}, {3:0}x{4:0}", go.name, texture.texture ? texture.texture.name : "-", Pixel(go, texture.pixelInset.x, texture.pixelInset.y), texture.pixelInset.width, texture.pixelInset.height));
             }
             Camera camera = Camera.main;
             if (camera)
@@ -155,9 +155,15 @@ namespace UnityEngine
                 {
                     Vector3 point = camera.WorldToScreenPoint(root.position);
                     if (point.x >= 0 && point.x <= Screen.width && point.y >= 0 && point.y <= Screen.height)
-                        lines.Add(string.Format("object {0} at ({1:0}, {2:0})", root.name, point.x, point.y));
+                        lines.Add(string.Format("object {0}{1} at ({2:0}, {3:0})", root.name, root.renderer && root.renderer.material ? " [" + root.renderer.material.name + "]" : "", point.x, point.y));
                 }
             return lines;
+        }
+
+        /// <summary>A GUI element's screen pixel from the bottom left: its viewport position plus an offset.</summary>
+        private static Vector2 Pixel(GameObject go, float x, float y)
+        {
+            return new Vector2(go.transform.position.x * Screen.width + x, go.transform.position.y * Screen.height + y);
         }
 
         internal static IEnumerable<GameObject> Live()

@@ -217,9 +217,8 @@ namespace UnityEngine
     public class ParticleSystem : Component
     {
         public bool enableEmission = true;
-        [NonSerialized] internal int played;
 
-        public void Play() { played++; }
+        public void Play() { }
     }
 
     /// <summary>Each clip plays for one second of game time, queued ones one after another.</summary>

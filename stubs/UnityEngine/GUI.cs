@@ -94,7 +94,6 @@ namespace UnityEngine
 
         public static Vector2 BeginScrollView(Rect position, Vector2 scrollPosition, Rect viewRect)
         {
-            Place(ref position);
             views.Push(new KeyValuePair<Rect, Vector2>(position, scrollPosition));
             return scrollPosition;
         }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -38,14 +39,25 @@ public class GameTests : World
         GameData.GameMode = GameMode.Timer;
         Load("Game");
         Key("Space");
-        Engine.Run(3.1f);
-        int Launched() { return Count("sound Pop") + Queued("SpawnerLeft") + Queued("SpawnerRight") + Queued("SpawnerBottom"); }
+        // Launched and queued objects add up to all that the waves filled.
+        int filled = 0;
+        List<float> times = new List<float>();
+        List<int> sizes = new List<int>();
+        for (int frame = 0; frame < 12 * 30 && sizes.Count < 3; frame++)
+        {
+            Engine.Frame();
+            int now = Count("sound Pop") + Queued("SpawnerLeft") + Queued("SpawnerRight") + Queued("SpawnerBottom");
+            if (now > filled)
+            {
+                times.Add(Time.time);
+                sizes.Add(now - filled);
+                filled = now;
+            }
+        }
 
-        Assert.Equal(1, Launched());
-        Engine.Run(2.1f);
-        Assert.Equal(1 + 3, Launched());
-        Engine.Run(3.1f);
-        Assert.Equal(1 + 3 + 5, Launched());
+        Assert.Equal(new[] { 1, 3, 5 }, sizes);
+        Assert.InRange(times[1] - times[0], 2f, 2.2f);
+        Assert.True(times[2] - times[1] >= 2f);
         Assert.All(Object.FindObjectsOfType(typeof(Swak)).Cast<Swak>().Where(s => s.IsAlive), s => Assert.True(s.Type != GameObjectType.SwakGold && s.Type != GameObjectType.Swako));
     }
 

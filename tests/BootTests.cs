@@ -41,7 +41,7 @@ public class BootTests : World
         Assert.Equal(1, manager.UnlockedCount);
         Assert.Equal(1, Count("sound Achievement"));
         Assert.Contains(Engine.Show(), line => line.StartsWith("label \"Gold digger\""));
-        typeof(AchievementManager).GetField("instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+        RestartAchievements();
         Assert.True(Unlocked(24));
         Assert.Equal(1, AchievementManager.Instance.UnlockedCount);
     }

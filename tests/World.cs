@@ -23,10 +23,16 @@ public abstract class World
     protected World()
     {
         PlayerPrefs.UseFile(null);
-        typeof(AchievementManager).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        RestartAchievements();
         SoundManager.Instance.MuteBackgroundSound = false;
         SoundManager.Instance.MuteFxSound = false;
         Engine.Report = reports.Add;
+    }
+
+    /// <summary>Drops the achievements singleton, so the next use loads it again as a new start does.</summary>
+    protected static void RestartAchievements()
+    {
+        typeof(AchievementManager).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
     }
 
     protected static string Level { get { return Engine.Show()[0].Substring("level ".Length); } }

@@ -367,8 +367,9 @@ namespace UnityEngine
 
         public static Object Load(string path, Type type)
         {
-            if (type.IsAssignableFrom(typeof(GameObject)) && Engine.Prefab(path) != null)
-                return Engine.Prefab(path);
+            GameObject prefab = type.IsAssignableFrom(typeof(GameObject)) ? Engine.Prefab(path) : null;
+            if (prefab != null)
+                return prefab;
             string name = path.Substring(path.LastIndexOf('/') + 1);
             string folder = Path.Combine(AppContext.BaseDirectory, "Resources", Path.GetDirectoryName(path));
             string file = Directory.Exists(folder) ? Directory.GetFiles(folder, name + ".*").FirstOrDefault() : null;

@@ -111,9 +111,7 @@ public class AchievementsScreen : MonoBehaviour
             float t = (Time.time - this.timeTouchPhaseEnded) / this.inertiaDuration;
             float frameVelocity = Mathf.SmoothStep(this.scrollVelocity, 0f, t);
             this.scrollPosition.y += frameVelocity * Time.deltaTime;
-            // This compares t with inertiaDuration (0.5) rather than with 1, so the velocity is
-            // cleared halfway through the easing.
-            if (t >= this.inertiaDuration)
+            if (t >= 1f)
             {
                 this.scrollVelocity = 0f;
             }

@@ -116,14 +116,13 @@ public class Spawner : MonoBehaviour
 						Spawn();
 					
 						float angleStep;	
-						// The step is divided by the number still queued. With range 45 to 135,
-						// angle 60 and 4 left, the step is 18.75 and the last lands on 135. With
-						// more left the fan stops short. With none left the step is not finite,
-						// but the loop then runs no times.
+						// The step is divided by the number the loop fans. With range 45 to 135,
+						// angle 60 and 4 to fan, the step is 18.75 and the last lands on 135.
+						// With none to fan the step is not finite, but the loop then runs no times.
 						if((MaxAngle - angle) >= (angle - MinAngle))
-							angleStep = (MaxAngle - angle) / spawnQueue.Count;
+							angleStep = (MaxAngle - angle) / (swakCount - 1);
 						else
-							angleStep = -(angle - MinAngle) / spawnQueue.Count;
+							angleStep = -(angle - MinAngle) / (swakCount - 1);
 					
 						for(int i = 0; i < swakCount - 1; i++)
 						{

@@ -23,7 +23,7 @@ public class GameTests : World
         Assert.Contains(Engine.Show(), line => line.StartsWith("text TimerText"));
         Assert.DoesNotContain(Engine.Show(), line => line.StartsWith("gui SuccessBar"));
 
-        Key("Space");
+        Tap(new Vector3(400, 240));
         Engine.Run(2f / 30f);
         Assert.Contains(Engine.Show(), line => line.StartsWith("label \"3\""));
         Engine.Run(1f);

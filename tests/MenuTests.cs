@@ -101,22 +101,30 @@ public class MenuTests : World
     }
 
     [Fact]
-    public void AchievementsScreenListsInOrderAndScrollsWithADrag()
+    public void AchievementsScreenListsInOrderWithIconsAndGlidesOnAfterADrag()
     {
-        AchievementManager.Instance.UnlockAchievement(24);
+        AchievementManager.Instance.UnlockAchievement(17);
         Load("Achievements");
         Engine.Frame();
         string[] shown = Engine.Show().ToArray();
         Assert.Contains(shown, line => line.StartsWith("label \"1 / 122\""));
+        Assert.Contains("texture Locked at (65, 50, 80x80)", shown);
         Assert.Contains("label \"Classic 500\" at (155, 60, 220x25)", shown);
+        Assert.Contains("texture Achievement17 at (425, 50, 80x80)", shown);
         Assert.Contains("label \"Classic 1000\" at (515, 60, 220x25)", shown);
         Assert.Contains("label \"Classic 5000\" at (155, 170, 220x25)", shown);
 
         Engine.Drag(400, 240, 0, 30);
         Engine.Frame();
         Assert.Contains("label \"Classic 5000\" at (155, 140, 220x25)", Engine.Show());
-        Engine.Run(0.5f);
-        Assert.DoesNotContain("label \"Classic 5000\" at (155, 140, 220x25)", Engine.Show());
+        Engine.Run(0.3f);
+        string gliding = Engine.Show().First(line => line.StartsWith("label \"Classic survivor 60 s\""));
+        Engine.Frame();
+        Assert.DoesNotContain(gliding, Engine.Show());
+        Engine.Run(0.2f);
+        string resting = Engine.Show().First(line => line.StartsWith("label \"Classic survivor 60 s\""));
+        Engine.Frame();
+        Assert.Contains(resting, Engine.Show());
 
         Key("Escape");
         Assert.Equal("Menu", Level);

@@ -88,7 +88,7 @@ public class RulesTests : World
         for (int i = 1; i < 5; i++)
             Assert.Equal(step, angles[i] - angles[i - 1], 2);
         double first = angles[0], wider = 135 - first >= first - 45 ? 135 : 45;
-        Assert.Equal(first + (wider - first) * 4 / 6, angles[4], 2);
+        Assert.Equal(wider, angles[4], 2);
     }
 
     [Fact]

@@ -74,12 +74,13 @@ namespace UnityEngine
             SwapLevel();
         }
 
-        /// <summary>Touches and clicks a screen point (from the bottom left) in the next frame.</summary>
+        /// <summary>Touches and clicks a screen point (from the bottom left) in the next frame; the click
+        /// counts for anyKeyDown.</summary>
         public static void Tap(float x, float y)
         {
             Input.touchList = new[] { new Touch { position = new Vector2(x, y), phase = TouchPhase.Began } };
             Input.mouse = new Vector3(x, y, 0f);
-            Input.mouseDown = mouseKnown = true;
+            Input.mouseDown = mouseKnown = Input.anyKey = true;
         }
 
         /// <summary>A touch that moves by a delta in the next frame.</summary>
@@ -133,6 +134,7 @@ namespace UnityEngine
                 SwapLevel();
             Input.touchList = new Touch[0];
             Input.mouseDown = Input.anyKey = false;
+            Input.key = KeyCode.None;
         }
 
         /// <summary>A text view of the screen: the level, what OnGUI drew, GUITexts, GUITextures and visible objects.</summary>
@@ -361,8 +363,8 @@ namespace UnityEngine
 
     public static class Resources
     {
-        /// <summary>A text file under Resources/ beside the program, a registered prefab, or a blank asset of a
-        /// typed art load (art is not in the project); else null.</summary>
+        /// <summary>A text file under Resources/ beside the program, a registered prefab, or a blank asset of an
+        /// art load, typed or untyped (art is not in the project); else null.</summary>
         public static Object Load(string path) { return Load(path, typeof(Object)); }
 
         public static Object Load(string path, Type type)
@@ -375,7 +377,7 @@ namespace UnityEngine
             string file = Directory.Exists(folder) ? Directory.GetFiles(folder, name + ".*").FirstOrDefault() : null;
             if (file != null && type.IsAssignableFrom(typeof(TextAsset)))
                 return new TextAsset { name = name, text = File.ReadAllText(file) };
-            if (type == typeof(Texture2D))
+            if (type == typeof(Texture2D) || type == typeof(Object))
                 return new Texture2D(64, 64) { name = name };
             if (type == typeof(AudioClip) || type == typeof(Material) || type == typeof(Font))
             {

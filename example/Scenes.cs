@@ -207,7 +207,15 @@ public static class Scenes
         swako.Type = GameObjectType.Swako;
         swako.Animations = new Mesh[0];
         root.AddComponent<AudioSource>();
-        root.AddComponent<UnityEngine.Animation>();
+        UnityEngine.Animation animation = root.AddComponent<UnityEngine.Animation>();
+        if (name == "SwakoZombie")
+        {
+            // The Zombie boss's "Swako" clip re-arms both guns at its end (the stand-in's clips last 1 s).
+            AnimationClip clip = new AnimationClip { name = "Swako" };
+            clip.AddEvent(new AnimationEvent { functionName = "ResetLeft", time = 1f });
+            clip.AddEvent(new AnimationEvent { functionName = "ResetRight", time = 1f });
+            animation.AddClip(clip, "Swako");
+        }
         foreach (string child in new[] { "Splash", "Blood" })
             Make(child, root.transform).AddComponent<ParticleSystem>();
         MeshMorpher morpher = Face(root).AddComponent<MeshMorpher>();

@@ -107,7 +107,7 @@ public class RulesTests : World
     }
 
     [Fact]
-    public void EachLiveGunOfTheBossFiresEveryEightSeconds()
+    public void EachLiveGunOfTheBossFiresEveryEightSecondsAndTheZombieBossReArmsBoth()
     {
         StartRound(GameMode.Zombie);
         Swako boss = (Swako)Launch(GameObjectType.Swako, 0, 0);
@@ -121,6 +121,21 @@ public class RulesTests : World
         Assert.Equal(0, GameData.Score);
         Engine.Run(8f);
         Assert.Equal(6, GameData.ZombieHealth);
+
+        // With both guns down the "Swako" clip plays, and its events give each gun 2 lives again.
+        for (int i = 0; i < 2; i++)
+            Tap(Pixel(boss.transform.Find("guns/gunRight").position));
+        Assert.False(boss.transform.Find("guns/gunLeft").renderer.enabled);
+        Engine.Run(1.1f);
+        Assert.True(boss.transform.Find("guns/gunLeft").renderer.enabled);
+        Engine.Run(8f);
+        Assert.Equal(10, GameData.ZombieHealth);
+        foreach (string gun in new[] { "guns/gunLeft", "guns/gunRight" })
+            for (int i = 0; i < 2; i++)
+                Tap(Pixel(boss.transform.Find(gun).position));
+        for (int i = 0; i < 3; i++)
+            Tap(Pixel(boss.transform.position));
+        Assert.Equal(500, GameData.Score);
     }
 
     [Fact]

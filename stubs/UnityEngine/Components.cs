@@ -221,13 +221,23 @@ namespace UnityEngine
         public void Play() { }
     }
 
-    /// <summary>Each clip plays for one second of game time, queued ones one after another.</summary>
+    /// <summary>Each clip plays for one second of game time, queued ones one after another; while a clip
+    /// plays, each of its events whose time passes is sent to the object as a message.</summary>
     public class Animation : Behaviour
     {
         internal const float ClipLength = 1f;
-        [NonSerialized] private List<KeyValuePair<string, float>> clips = new List<KeyValuePair<string, float>>();
+        private Dictionary<string, AnimationClip> named = new Dictionary<string, AnimationClip>();
+        [NonSerialized] private List<Playing> clips = new List<Playing>();
 
-        public bool isPlaying { get { return clips.Any(c => c.Value > Time.time); } }
+        private class Playing
+        {
+            public string name;
+            public float end, sampled = float.NegativeInfinity;
+        }
+
+        public bool isPlaying { get { return clips.Any(c => c.end > Time.time); } }
+
+        public void AddClip(AnimationClip clip, string newName) { named[newName] = clip; }
 
         public void Play() { Play(""); }
 
@@ -239,12 +249,39 @@ namespace UnityEngine
 
         public void PlayQueued(string name)
         {
-            float start = clips.Count > 0 ? Math.Max(Time.time, clips.Max(c => c.Value)) : Time.time;
-            clips.Add(new KeyValuePair<string, float>(name, start + ClipLength));
+            float start = clips.Count > 0 ? Math.Max(Time.time, clips.Max(c => c.end)) : Time.time;
+            clips.Add(new Playing { name = name, end = start + ClipLength });
         }
 
         public void Stop() { clips.Clear(); }
-        public void Stop(string name) { clips.RemoveAll(c => c.Key == name); }
+        public void Stop(string name) { clips.RemoveAll(c => c.name == name); }
+
+        /// <summary>Sends the events of each clip whose time has passed since the last sample, once a play.</summary>
+        internal void Sample()
+        {
+            foreach (Playing playing in clips.ToList())
+            {
+                float now = Time.time - (playing.end - ClipLength);
+                AnimationClip clip;
+                if (named.TryGetValue(playing.name, out clip))
+                    foreach (AnimationEvent e in clip.events.Where(e => e.time > playing.sampled && e.time <= now && e.time <= ClipLength))
+                        SendMessage(e.functionName, SendMessageOptions.DontRequireReceiver);
+                playing.sampled = now;
+            }
+        }
+    }
+
+    public class AnimationEvent
+    {
+        public string functionName { get; set; }
+        public float time { get; set; }
+    }
+
+    public class AnimationClip : Object
+    {
+        internal List<AnimationEvent> events = new List<AnimationEvent>();
+
+        public void AddEvent(AnimationEvent evt) { events.Add(evt); }
     }
 
     public class GUITexture : Behaviour

@@ -117,6 +117,8 @@ namespace UnityEngine
                     Call(behaviour, "Start");
                 }
             Physics.Simulate(Time.deltaTime);
+            foreach (Animation animation in Live().SelectMany(go => go.components.OfType<Animation>()).Where(a => a.enabled).ToList())
+                animation.Sample();
             foreach (MonoBehaviour behaviour in Behaviours().Where(b => b.started))
                 if (Running(behaviour))
                     Call(behaviour, "Update");

@@ -52,8 +52,13 @@ public class AchievementBanner : MonoBehaviour
     {
         if (this.show)
         {
-            // Time advances only while the banner is shown, and is reset by ShowAchievement.
-            this.elapsedTime += Time.deltaTime;
+            // Time advances only while the banner is shown, and is reset by ShowAchievement. OnGUI
+            // runs once per GUI event, so it counts once a frame, at the repaint.
+            if (Event.current.type == EventType.Repaint)
+            {
+                this.elapsedTime += Time.deltaTime;
+            }
+
             float offsetY = 0f;
 
             // Mostra o popup na parte inferior da tela e desce até a parte superior (transição de entrada).
@@ -75,9 +80,9 @@ public class AchievementBanner : MonoBehaviour
             // Fim da exibição.
             if (this.elapsedTime >= this.showTime + (this.transitionTime * 2))
             {
-                // The component and its GameObject stay in the scene after hiding; only the flag
-                // turns off.
+                // The banner's GameObject goes once it is hidden, since each unlock makes its own.
                 this.show = false;
+                Destroy(this.gameObject);
             }
 
             // Desenha o popup.

@@ -41,6 +41,10 @@ public class BootTests : World
         Assert.Equal(1, manager.UnlockedCount);
         Assert.Equal(1, Count("sound Achievement"));
         Assert.Contains(Engine.Show(), line => line.StartsWith("label \"Gold digger\""));
+        Engine.Run(6.5f);
+        Assert.Contains(Engine.Show(), line => line.StartsWith("label \"Gold digger\""));
+        Engine.Run(5.6f);
+        Assert.DoesNotContain(Engine.Show(), line => line.StartsWith("label \"Gold digger\""));
         RestartAchievements();
         Assert.True(Unlocked(24));
         Assert.Equal(1, AchievementManager.Instance.UnlockedCount);

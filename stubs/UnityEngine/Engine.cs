@@ -122,13 +122,19 @@ namespace UnityEngine
             foreach (MonoBehaviour behaviour in Behaviours().Where(b => b.started))
                 if (Running(behaviour))
                     Call(behaviour, "Update");
-            GUI.Begin();
-            foreach (MonoBehaviour behaviour in Behaviours().Where(b => b.started))
-                if (Running(behaviour))
-                {
-                    GUIUtility.ScaleAroundPivot(new Vector2(1f, 1f), Vector2.zero);
-                    Call(behaviour, "OnGUI");
-                }
+            // OnGUI runs once an event, as in Unity: the layout, the click if there is one, then the
+            // repaint that Show reports.
+            foreach (EventType type in Input.mouseDown ? new[] { EventType.Layout, EventType.MouseUp, EventType.Repaint } : new[] { EventType.Layout, EventType.Repaint })
+            {
+                Event.current = new Event { type = type };
+                GUI.Begin();
+                foreach (MonoBehaviour behaviour in Behaviours().Where(b => b.started))
+                    if (Running(behaviour))
+                    {
+                        GUIUtility.ScaleAroundPivot(new Vector2(1f, 1f), Vector2.zero);
+                        Call(behaviour, "OnGUI");
+                    }
+            }
             foreach (GameObject go in destroyed.ToList())
                 DestroyNow(go);
             destroyed.Clear();

@@ -6,6 +6,15 @@ namespace UnityEngine
 {
     public enum TextAnchor { MiddleLeft, UpperRight, MiddleCenter }
 
+    public enum EventType { MouseUp, Repaint, Layout }
+
+    /// <summary>The GUI event that OnGUI is being called for.</summary>
+    public class Event
+    {
+        public static Event current;
+        public EventType type;
+    }
+
     public class GUIStyleState
     {
         public Texture2D background;
@@ -83,13 +92,13 @@ namespace UnityEngine
                 drawn.Add(string.Format("label \"{0}\" at {1}", text, position));
         }
 
-        /// <summary>True in the frame a click lands in the rect.</summary>
+        /// <summary>True for the click's event in the frame a click lands in the rect.</summary>
         public static bool Button(Rect position, string text, GUIStyle style)
         {
             if (!Place(ref position))
                 return false;
             drawn.Add(string.Format("button {0} at {1}", style.normal.background ? style.normal.background.name : text, position));
-            return Input.mouseDown && position.Contains(new Vector2(Input.mouse.x, Screen.height - Input.mouse.y));
+            return Event.current.type == EventType.MouseUp && position.Contains(new Vector2(Input.mouse.x, Screen.height - Input.mouse.y));
         }
 
         public static Vector2 BeginScrollView(Rect position, Vector2 scrollPosition, Rect viewRect)

@@ -13,8 +13,8 @@ public class Achievement
     /// <param name="achievementNode">Nó da árvore que descreve um achievement.</param>
     public Achievement(XmlNode achievementNode)
     {
-        // Any failure while reading the node is only logged, so the object may come back partly
-        // filled, with Id left at 0 and IsLocked at its default of false.
+        // Any failure while reading the node (a comment, or an achievement missing a field) is
+        // logged and sets Id to -1, so that AchievementManager.Load leaves the node out.
         try
         {
             this.Id = int.Parse(achievementNode.Attributes["id"].Value);
@@ -33,6 +33,7 @@ public class Achievement
         catch (Exception ex)
         {
             Debug.Log(ex.Message);
+            this.Id = -1;
         }
     }
 

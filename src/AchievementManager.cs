@@ -87,11 +87,16 @@ public class AchievementManager
             xmlAchievements.LoadXml(textAchievements.text);
             XmlNode nodeRoot = xmlAchievements.SelectSingleNode("Achievements");
 
-            // Every child node, comments included, becomes an Achievement; a node that fails to
-            // parse keeps Id 0.
+            // Every child node is read, comments included; a node that fails to parse gets Id -1
+            // and is left out.
             foreach (XmlNode nodeAchievement in nodeRoot.ChildNodes)
             {
                 Achievement achievement = new Achievement(nodeAchievement);
+                if (achievement.Id < 0)
+                {
+                    continue;
+                }
+
                 // Dictionary.Add throws on a repeated id, which stops the rest of the load,
                 // leaving AchievementsOrdered null.
                 this.Achievements.Add(achievement.Id, achievement);

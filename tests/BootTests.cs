@@ -48,5 +48,19 @@ public class BootTests : World
         RestartAchievements();
         Assert.True(Unlocked(24));
         Assert.Equal(1, AchievementManager.Instance.UnlockedCount);
+
+        // Comments in the list are left out.
+        string file = Path.Combine(System.AppContext.BaseDirectory, "Resources/Text/Achievements.xml");
+        string list = File.ReadAllText(file);
+        File.WriteAllText(file, list.Replace("<Achievements>", "<Achievements><!-- one --><!-- two -->"));
+        try
+        {
+            RestartAchievements();
+            Assert.Equal(122, AchievementManager.Instance.Count);
+        }
+        finally
+        {
+            File.WriteAllText(file, list);
+        }
     }
 }

@@ -95,8 +95,8 @@ public class SoundManager
 	public void SetBackgroundClip (AudioClip clip)
 	{
 		// Clips are compared by name, so asking for the track already set leaves it running
-		// instead of restarting it.
-		if(backgroundSound.audio.clip == null || backgroundSound.audio.clip.name != clip.name) // Checks if it's necessary to change and play the music
+		// instead of restarting it. A clip that didn't load is ignored.
+		if(clip != null && (backgroundSound.audio.clip == null || backgroundSound.audio.clip.name != clip.name)) // Checks if it's necessary to change and play the music
 		{
 			backgroundSound.audio.Stop();
 			backgroundSound.audio.clip = clip;

@@ -111,7 +111,7 @@ public class Swako : Swak
 			// Eases toward the origin over about one second, then adds a small sine and cosine
 			// wobble scaled by deltaTime so the drift keeps the same speed at any frame rate.
 			this.transform.position = Vector3.SmoothDamp(this.transform.position, Vector3.zero, ref velocity, 1.0f);
-			this.transform.position = new Vector3(this.transform.position.x + Mathf.Cos(Time.time) * Time.deltaTime, this.transform.position.y + Mathf.Sin(Time.time * 2.0f) * Time.deltaTime);
+			this.transform.position = new Vector3(this.transform.position.x + Mathf.Cos(Time.time) * Time.deltaTime, this.transform.position.y + Mathf.Sin(Time.time * 2.0f) * Time.deltaTime, this.transform.position.z);
 
 			this.transform.RotateAround(Vector3.forward, Mathf.Cos(Time.time * 4.0f) / 2.0f * Time.deltaTime);
 			this.transform.RotateAround(Vector3.right, Mathf.Cos(Time.time * 2.0f) / 4.0f * Time.deltaTime);

@@ -318,9 +318,9 @@ public class Game : MonoBehaviour {
                         if (elapsedReloadTime >= reloadTime)
                             { elapsedReloadTime = 0f; GameData.Ammo++; }
 
-                        // Matches ZombieHealthMax (20). The setter clamps to that value, so
-                        // reaching the cap is what ends the round.
-                        if (GameData.ZombieHealth >= 20)
+                        // The setter clamps to ZombieHealthMax, so reaching the cap is what
+                        // ends the round.
+                        if (GameData.ZombieHealth >= GameData.ZombieHealthMax)
                             GameOver();                       
                         break;
                 }
@@ -379,23 +379,23 @@ public class Game : MonoBehaviour {
 			for (int i = 0; i < swakNumber; i++) {
 				
 				GameObjectType type = GameObjectType.SwakGreen;
-				float gameObjectType = Random.Range(0f,100f);
+				float typeRoll = Random.Range(0f,100f);
 				
 				// The roll is split into bands: 30% green, 20% blue, 10% red, 15% spike, 10% bomb,
 				// 5% fury, 5% focus or ammo, and 5% heal or time, depending on the mode.
-				if (gameObjectType < 30f) {
+				if (typeRoll < 30f) {
 					type = GameObjectType.SwakGreen;
-				} else if (gameObjectType < 50f) {
+				} else if (typeRoll < 50f) {
 					type = GameObjectType.SwakBlue;
-				} else if (gameObjectType < 60f) {
+				} else if (typeRoll < 60f) {
 					type = GameObjectType.SwakRed;
-				} else if (gameObjectType < 75f) {
+				} else if (typeRoll < 75f) {
 					type = GameObjectType.SwakSpike;
-				} else if (gameObjectType < 85f) {
+				} else if (typeRoll < 85f) {
 					type = GameObjectType.SwakBomb;
-				} else if (gameObjectType < 90f) {
+				} else if (typeRoll < 90f) {
 					type = GameObjectType.BonusFury;
-				} else if (gameObjectType < 95f) {
+				} else if (typeRoll < 95f) {
 					if ((GameData.GameMode == GameMode.Classic)||(GameData.GameMode == GameMode.Timer)) {
 						type =  GameObjectType.BonusFocus;
 					} else if (GameData.GameMode == GameMode.Zombie) {
@@ -620,12 +620,12 @@ public class Game : MonoBehaviour {
         else
             SuccessBar.transform.Find("Life").guiTexture.texture = life3;
 
-		GUITexture temp = SuccessBar.transform.Find("Bar").guiTexture;
-        temp.pixelInset = new Rect(
-		    temp.pixelInset.x,
-		    temp.pixelInset.y,  
+		GUITexture bar = SuccessBar.transform.Find("Bar").guiTexture;
+        bar.pixelInset = new Rect(
+		    bar.pixelInset.x,
+		    bar.pixelInset.y,  
 		    (GameData.Life / (float)GameData.LifeMax) * 260f * Global.ScreenScale, 
-		    temp.pixelInset.height		
+		    bar.pixelInset.height		
 		);				
         // Runs on every life change, so Perfect turns on when life reaches LifeMax and off as soon
         // as life drops below it.
@@ -634,12 +634,12 @@ public class Game : MonoBehaviour {
     
 	//--------------------------------------------------------------------
     private void GameData_AmmoChanged(object sender, System.EventArgs e){
-        GUITexture temp = AmmoBar.transform.Find("Bar").guiTexture;
-        temp.pixelInset = new Rect(
-            temp.pixelInset.x,
-            temp.pixelInset.y,
+        GUITexture bar = AmmoBar.transform.Find("Bar").guiTexture;
+        bar.pixelInset = new Rect(
+            bar.pixelInset.x,
+            bar.pixelInset.y,
             (GameData.Ammo / (float)GameData.AmmoMax) * 110f * Global.ScreenScale,
-            temp.pixelInset.height
+            bar.pixelInset.height
         );
     }
 
@@ -658,12 +658,12 @@ public class Game : MonoBehaviour {
         else
             ZombieBar.transform.Find("Life").guiTexture.texture = zombie3;
 		
-        GUITexture temp = ZombieBar.transform.Find("Bar").guiTexture;
-        temp.pixelInset = new Rect(
-		    temp.pixelInset.x,
-		    temp.pixelInset.y,  
+        GUITexture bar = ZombieBar.transform.Find("Bar").guiTexture;
+        bar.pixelInset = new Rect(
+		    bar.pixelInset.x,
+		    bar.pixelInset.y,  
 		    (GameData.ZombieHealth / (float)GameData.ZombieHealthMax) * 260f * Global.ScreenScale, 
-		    temp.pixelInset.height		
+		    bar.pixelInset.height		
 		);		
 		
 		// The zombie overlay becomes more visible as health rises, reaching alpha 0.5 at full

@@ -26,12 +26,12 @@ public class GameOver : MonoBehaviour
         {
             // Per-kill points: green 10, blue 30, red 50, spike 50, swako 500, gold 1000. For
             // example, 4 blues show "x 4 = 120".
-            GameObject.Find("GreenText").guiText.text = "x " + GameData.Counter[GameObjectType.SwakGreen] + " = " + (GameData.Counter[GameObjectType.SwakGreen] * 10);
-            GameObject.Find("BlueText").guiText.text = "x " + GameData.Counter[GameObjectType.SwakBlue] + " = " + (GameData.Counter[GameObjectType.SwakBlue] * 30);
-            GameObject.Find("RedText").guiText.text = "x " + GameData.Counter[GameObjectType.SwakRed] + " = " + (GameData.Counter[GameObjectType.SwakRed] * 50);
-            GameObject.Find("SpikeText").guiText.text = "x " + GameData.Counter[GameObjectType.SwakSpike] + " = " + (GameData.Counter[GameObjectType.SwakSpike] * 50);
-            GameObject.Find("SwakoText").guiText.text = "x " + GameData.Counter[GameObjectType.Swako] + " = " + (GameData.Counter[GameObjectType.Swako] * 500);
-            GameObject.Find("GoldText").guiText.text = "x " + GameData.Counter[GameObjectType.SwakGold] + " = " + (GameData.Counter[GameObjectType.SwakGold] * 1000);
+            GameObject.Find("GreenText").guiText.text = "x " + GameData.Counter[GameObjectType.SwakGreen] + " = " + (GameData.Counter[GameObjectType.SwakGreen] * Swak.GreenValue);
+            GameObject.Find("BlueText").guiText.text = "x " + GameData.Counter[GameObjectType.SwakBlue] + " = " + (GameData.Counter[GameObjectType.SwakBlue] * Swak.BlueValue);
+            GameObject.Find("RedText").guiText.text = "x " + GameData.Counter[GameObjectType.SwakRed] + " = " + (GameData.Counter[GameObjectType.SwakRed] * Swak.RedValue);
+            GameObject.Find("SpikeText").guiText.text = "x " + GameData.Counter[GameObjectType.SwakSpike] + " = " + (GameData.Counter[GameObjectType.SwakSpike] * Swak.SpikeValue);
+            GameObject.Find("SwakoText").guiText.text = "x " + GameData.Counter[GameObjectType.Swako] + " = " + (GameData.Counter[GameObjectType.Swako] * Swak.SwakoValue);
+            GameObject.Find("GoldText").guiText.text = "x " + GameData.Counter[GameObjectType.SwakGold] + " = " + (GameData.Counter[GameObjectType.SwakGold] * Swak.GoldValue);
             GameObject.Find("BonusText").guiText.text = GameData.Bonus.ToString();
             // The displayed total, and every score check below, is Bonus + Score.
             GameObject.Find("TotalText").guiText.text = (GameData.Bonus + GameData.Score).ToString();

@@ -182,7 +182,7 @@ public class Swako : Swak
 
 	/// <summary>
 	/// When not animating, picks a random morph target from Idle1..Eyes every 0.5 to 1 second.
-	/// Random.Range with ints excludes the maximum, so 0..4 never selects Touch.
+	/// Random.Range with ints excludes the maximum, so it never selects Touch.
 	/// </summary>
 	private void AnimationUpdate()
 	{
@@ -236,7 +236,7 @@ public class Swako : Swak
 		}
 		else if(this.elapsedAnimationTime >= this.animationIdleTime)
 		{
-			PlayAnimation((Animation)Random.Range(0, 5), 0.25f);
+			PlayAnimation((Animation)Random.Range(0, (int)Animation.Touch), 0.25f);
 			this.animationIdleTime = Random.Range(0.5f, 1);
 		}
 	}
@@ -320,9 +320,7 @@ public class Swako : Swak
 		}
 		else if(this.bodyLife > 0)
 		{
-			Collider collider = this.body.collider;
-			
-			if(collider.bounds.Contains(hitPosition))
+			if(this.body.collider.bounds.Contains(hitPosition))
 			{
 				bodyLife--;
 				

@@ -139,15 +139,15 @@ public class Spawner : MonoBehaviour
 	private void Spawn (bool randomAngle = true, bool randomPower = true)
 	{
 		// Gets the next game object to spawn
-		GameObject gameObject = GameObjectManager.Instance.GetGameObject(spawnQueue.Dequeue());
+		GameObject spawnedObject = GameObjectManager.Instance.GetGameObject(spawnQueue.Dequeue());
 		
 		// Enable the renderer
-		foreach(Renderer renderer in gameObject.GetComponentsInChildren<Renderer>())
+		foreach(Renderer renderer in spawnedObject.GetComponentsInChildren<Renderer>())
 			renderer.enabled = true;
 		
 		// Sets the position and rotation
-		gameObject.transform.position = transform.position;
-		gameObject.transform.rotation = Quaternion.identity;
+		spawnedObject.transform.position = transform.position;
+		spawnedObject.transform.rotation = Quaternion.identity;
 		
 		// Makes only the swaks to spawn with physics
 		if(spawnMode != SpawnMode.None)
@@ -163,18 +163,18 @@ public class Spawner : MonoBehaviour
 			Vector3 force = new Vector3(Mathf.Cos(angle * Mathf.Deg2Rad) * power, Mathf.Sin(angle * Mathf.Deg2Rad) * power, 0);
 		
 			// Sets the rigidbody kinematic and applies a force
-			gameObject.rigidbody.isKinematic = false;
+			spawnedObject.rigidbody.isKinematic = false;
 			// VelocityChange ignores mass, so power acts as a launch speed. Angle is in degrees
 			// from the x axis, so 90 sends the object straight up.
-			gameObject.rigidbody.AddForce(force, ForceMode.VelocityChange);
+			spawnedObject.rigidbody.AddForce(force, ForceMode.VelocityChange);
 			
 			// Applies a random rotation
-			gameObject.rigidbody.AddTorque(UnityEngine.Random.onUnitSphere, ForceMode.VelocityChange);
+			spawnedObject.rigidbody.AddTorque(UnityEngine.Random.onUnitSphere, ForceMode.VelocityChange);
 		}
 		
 		
 		// Send the initialize message
-		gameObject.SendMessage("Initialize", SendMessageOptions.DontRequireReceiver);
+		spawnedObject.SendMessage("Initialize", SendMessageOptions.DontRequireReceiver);
 		
 		// Fly sound
 		SoundManager.Instance.PlayFxSound("Sounds/Fx/Pop" + UnityEngine.Random.Range(1, spawnSound + 1));

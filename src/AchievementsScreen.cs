@@ -136,10 +136,10 @@ public class AchievementsScreen : MonoBehaviour
         // reference resolution.
         GUIUtility.ScaleAroundPivot(new Vector2(Global.ScreenScale, Global.ScreenScale), new Vector2(Screen.width / 2f, Screen.height / 2f));
         // The content height is 110 px per row of two, so 5 achievements need 3 rows and 330 px.
-        this.scrollPosition = GUI.BeginScrollView(new Rect((Screen.width / 2f) - 460, (Screen.height / 2f) - 200, 950, 330), this.scrollPosition, new Rect(0, 0, 920, 110 * Mathf.CeilToInt((float)AchievementManager.Instance.Count / 2f)));
+        this.scrollPosition = GUI.BeginScrollView(new Rect((Screen.width / 2f) - 460, (Screen.height / 2f) - 200, 950, 330), this.scrollPosition, new Rect(0, 0, 920, 110 * Mathf.CeilToInt(AchievementManager.Instance.Count / 2f)));
 
         // Desenha os itens dos achievements de acordo com a scroll.
-        for (int row = 0; row < Mathf.CeilToInt((float)AchievementManager.Instance.Count / 2f); row++)
+        for (int row = 0; row < Mathf.CeilToInt(AchievementManager.Instance.Count / 2f); row++)
         {
             for (int column = 0; column < 2; column++)
             {

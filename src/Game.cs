@@ -409,9 +409,9 @@ public class Game : MonoBehaviour {
 					}
 				}
 				
-				// The order of the enum values matters here. Types below 5 walk in from the sides,
-				// and the rest rise from the bottom.
-				if ((int)type < 5) {
+				// The order of the enum values matters here. Types before SwakGold walk in from the
+				// sides, and the rest rise from the bottom.
+				if (type < GameObjectType.SwakGold) {
 					Spawner spawner = (Random.value > 0.5f) ? SpawnerLeft : SpawnerRight;
 					spawner.Fill(type);
 				} else {

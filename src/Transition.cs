@@ -14,7 +14,7 @@ public class Transition : MonoBehaviour
 	private float waitTime = 4.0f;
 	private float transitionTime = 0.5f;
 	private float elapsedTime;
-	private int i;
+	private int imageIndex;
 
 	#endregion
 	
@@ -54,9 +54,9 @@ public class Transition : MonoBehaviour
 		{
 			// Moves to the next image after waitTime. After the last one, isDone is set and stays
 			// set.
-			if(i < this.images.Count - 1)
+			if(imageIndex < this.images.Count - 1)
 			{
-				i++;
+				imageIndex++;
 				this.elapsedTime = 0;
 			}
 			else
@@ -77,7 +77,7 @@ public class Transition : MonoBehaviour
 		if(images.Count > 0)
 		{
 			// Centred on screen and scaled by Global.ScreenScale.
-			GUI.DrawTexture(new Rect(Screen.width / 2.0f - images[i].width * Global.ScreenScale / 2, Screen.height / 2.0f - images[i].height * Global.ScreenScale / 2, images[i].width * Global.ScreenScale, images[i].height * Global.ScreenScale), images[i]);
+			GUI.DrawTexture(new Rect(Screen.width / 2.0f - images[imageIndex].width * Global.ScreenScale / 2, Screen.height / 2.0f - images[imageIndex].height * Global.ScreenScale / 2, images[imageIndex].width * Global.ScreenScale, images[imageIndex].height * Global.ScreenScale), images[imageIndex]);
 			
 			if(this.elapsedTime <= this.transitionTime)
 			{

@@ -50,7 +50,7 @@ public class AchievementManager
     public int UnlockedCount { get; private set; }
 
     /// <summary>
-    /// Obtém os achievements ordenados da maior ordem para a menor.
+    /// Obtém os achievements ordenados da menor ordem para a maior.
     /// </summary>
     public List<Achievement> AchievementsOrdered { get; private set; }
 
@@ -110,8 +110,7 @@ public class AchievementManager
 
             // Ordena os achievements de acordo com o atributo ordem.
             this.AchievementsOrdered = new List<Achievement>(this.Achievements.Values);
-            // The sort is ascending by Order, so the lowest order is shown first, despite the
-            // property summary.
+            // The sort is ascending by Order, so the lowest order is shown first.
             this.AchievementsOrdered.Sort(new Comparison<Achievement>(this.CompareAchievement));
         }
     }
